@@ -1,0 +1,1 @@
+CREATE TABLE ComboData (ItemData TEXT, SelectDate TEXT, SelectCount INTEGER)
