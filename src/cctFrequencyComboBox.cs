@@ -82,15 +82,14 @@ namespace ZenvaVex.CustomControl
 				DataTable dtbData;
 				dtbData = conDatabase_SQL.gfnc_getDataTable(this.mfnc_sqlGetData(false));
 				int i;
-				var loopTo = checked(dtbData.Rows.Count - 1);
-				for(i = 0; i <= loopTo; i++)
+				for(i = 0; i < dtbData.Rows.Count; i++)
 				{
 					if(i < m_intMoreRecentlyCNT)
 					{
 						// Rows come newest first, so the first MoreRecentlyCNT picks get scores
 						// above any count and stay on top in recency order. With the defaults 3
 						// and 6, rows 0 to 2 score 100000, 99999 and 99998.
-						dtbData.Rows[i][2] = checked(100000 - i);
+						dtbData.Rows[i][2] = 100000 - i;
 					}
 					else if(i < m_intRecentlyCNT)
 					{
@@ -110,8 +109,7 @@ namespace ZenvaVex.CustomControl
 				// Sorts on the scores written above into column 2 (SelectCount); ties fall back to
 				// alphabetical order.
 				dtv.Sort = "SelectCount DESC, ItemData ASC";
-				var loopTo1 = checked(dtv.Count - 1);
-				for(i = 0; i <= loopTo1; i++)
+				for(i = 0; i < dtv.Count; i++)
 				{
 					this.Items.Add(dtv[i][0].ToString());
 				}
